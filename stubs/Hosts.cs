@@ -81,8 +81,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive) => _components.OfType<T>().Concat(children.Select(child => child.GetComponentInChildren<T>(includeInactive))).FirstOrDefault(found => found != null);
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => new[] { GetComponentInChildren<T>(includeInactive) }.Where(found => found != null).ToArray();
-
 		public static GameObject Find(string path) => path.Split('/').Where(part => part != "").Aggregate(Scene, (found, part) => found?.children.FirstOrDefault(child => child.name == part));
 	}
 }

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using Atomicrops;
+using Atomicrops.Game.Scenes.Farm.Devices;
+using UnityEngine;
 using Xunit;
 using static Atomicrops.Game.GameState.GameStateManager;
 
@@ -38,5 +41,25 @@ public class PluginTests
 	public void TownRefreshRelabelsTheToggler()
 	{
 		Assert.Contains($"label Return To Farm\n(Hold For Nuclear Winter) ({0.6f})", Log);
+	}
+
+	[Fact]
+	public void OnlyACarMadeInTheLobbyIsHidden()
+	{
+		Assert.False(Host.MakeCar(Scenes.LobbyScene).gameObject.activeSelf);
+		Assert.True(Host.MakeCar(Scenes.FarmScene).gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MissingPartsAreLogged()
+	{
+		Assert.ThrowsAny<Exception>(() => new GameObject("car").AddComponent<CarToTown>());
+		Assert.Contains("Selectable is null!", Log);
+		GameObject.Scene.children.Clear();
+		new GameObject("town").AddComponent<TownManager>();
+		Assert.Contains("Failed to find the specified GameObject.", Log);
+		Host.MakeToggler();
+		new GameObject("town").AddComponent<TownManager>();
+		Assert.Contains("Failed to find Text component", Log);
 	}
 }

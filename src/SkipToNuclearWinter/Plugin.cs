@@ -40,7 +40,7 @@ namespace SkipToNuclearWinter
 		{
 			FieldInfo selectableField = typeof(CarToTown).GetField("_selectable", BindingFlags.Instance | BindingFlags.NonPublic);
 			InGameSelectable _selectable = __instance.GetComponentInChildren<InGameSelectable>(true);
-			_selectable.HoldFreq = 5f;
+			selectableField.SetValue(__instance, _selectable);
 
 			MethodInfo onCallEvent = AccessTools.Method(typeof(CarToTown), "_onInteractedCallback");
 			OnInteractedCallbackDelegate _onInteractedCallback = (OnInteractedCallbackDelegate)Delegate.CreateDelegate(typeof(OnInteractedCallbackDelegate), __instance, onCallEvent);
@@ -57,6 +57,7 @@ namespace SkipToNuclearWinter
 			}
 			else
 			{
+				_selectable.HoldFreq = 5f;
 				_selectable.AllowHold = true;
 				// A short press still runs the car's own private callback, keeping the normal trip
 				// to town.
@@ -105,7 +106,7 @@ namespace SkipToNuclearWinter
 			if (findResult != null)
 			{
 				// Assuming the Text component is on the same GameObject or one of its children.
-				Text textComponent = findResult.GetComponentsInChildren<Text>(true)[0];
+				Text textComponent = findResult.GetComponentInChildren<Text>(true);
 				if (textComponent != null)
 				{
 					// Change the text
