@@ -22,7 +22,7 @@ namespace SkipToNuclearWinter
 		{
 			Plugin.Log = base.Logger;
 			base.Logger.LogInfo("SkipToNuclearWinter 1.0.0 is loaded!");
-			Harmony harmony = new Harmony("dorvarix.plugin.SkipToNuclearWinter");
+			Harmony harmony = new Harmony(MyPluginInfo.PLUGIN_GUID);
 			harmony.PatchAll();
 		}
 	}
