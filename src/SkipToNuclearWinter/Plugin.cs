@@ -39,37 +39,37 @@ namespace SkipToNuclearWinter
 		private static bool Prefix(CarToTown __instance)
 		{
 			FieldInfo selectableField = typeof(CarToTown).GetField("_selectable", BindingFlags.Instance | BindingFlags.NonPublic);
-			InGameSelectable _selectable = __instance.GetComponentInChildren<InGameSelectable>(true);
-			selectableField.SetValue(__instance, _selectable);
+			InGameSelectable selectable = __instance.GetComponentInChildren<InGameSelectable>(true);
+			selectableField.SetValue(__instance, selectable);
 
 			MethodInfo onCallEvent = AccessTools.Method(typeof(CarToTown), "_onInteractedCallback");
-			OnInteractedCallbackDelegate _onInteractedCallback = (OnInteractedCallbackDelegate)Delegate.CreateDelegate(typeof(OnInteractedCallbackDelegate), __instance, onCallEvent);
+			OnInteractedCallbackDelegate onInteractedCallback = (OnInteractedCallbackDelegate)Delegate.CreateDelegate(typeof(OnInteractedCallbackDelegate), __instance, onCallEvent);
 
-			if (_selectable == null)
+			if (selectable == null)
 			{
 				Plugin.Log.LogError("Selectable is null!");
 				return true;
 			}
-			else if (_onInteractedCallback == null)
+			else if (onInteractedCallback == null)
 			{
 				Plugin.Log.LogError("OnInteractedCallback is null!");
 				return true;
 			}
 			else
 			{
-				_selectable.HoldFreq = 5f;
-				_selectable.AllowHold = true;
+				selectable.HoldFreq = 5f;
+				selectable.AllowHold = true;
 				// A short press still runs the car's own private callback, keeping the normal trip
 				// to town.
-				_selectable.OnInteractPress += _onInteractedCallback.Invoke;
-				_selectable.OnInteractHold += CustomOnInteractHold;
+				selectable.OnInteractPress += onInteractedCallback.Invoke;
+				selectable.OnInteractHold += CustomOnInteractHold;
 
-				if (_selectable.AllowHold)
+				if (selectable.AllowHold)
 				{
 					MethodInfo holdTimerCo = typeof(InGameSelectable).GetMethod("_holdTimerCo", BindingFlags.Instance | BindingFlags.NonPublic);
 					if (holdTimerCo != null)
 					{
-						IEnumerator enumerator = (IEnumerator)holdTimerCo.Invoke(_selectable, null);
+						IEnumerator enumerator = (IEnumerator)holdTimerCo.Invoke(selectable, null);
 						// The hold timer runs as a coroutine owned by the car, so it stops if the
 						// car is disabled or destroyed.
 						__instance.StartCoroutine(enumerator);
